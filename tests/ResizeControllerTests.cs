@@ -92,7 +92,7 @@ public class ResizeControllerTests {
     }
 
     [Fact]
-    public void DirectScalesResizeOneSideOnlyAndTellNobody() {
+    public void DirectScalesSetTheirTargetsAndTellNobody() {
         Start();
         resize.ScaleSoftBody(1.5f);
         resize.ScaleCorgi(0.5f);
