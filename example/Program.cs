@@ -7,6 +7,7 @@ using UnityEngine;
 
 GameObject player = new GameObject();
 CorgiController corgi = player.AddComponent<CorgiController>();
+corgi.colliderSize = new Vector2(1, 2);
 ResizeController resize = player.AddComponent<ResizeController>();
 GameObject body = new GameObject();
 JellySprite jelly = body.AddComponent<JellySprite>();

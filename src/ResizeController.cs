@@ -8,6 +8,7 @@ namespace MoreMountains.CorgiEngine {
         CorgiController _controller;
 
         Vector3 originalScale = Vector3.zero;
+        Vector2 originalColliderSize;
 
         // Stage management fields
         private int currentStage = 5; // Current stage, ranging from 1 to 8
@@ -28,6 +29,9 @@ namespace MoreMountains.CorgiEngine {
             // originalScale must be captured before any scaling, since every later resize is
             // worked out against it. If jellySprite is missing this line throws.
             originalScale = jellySprite.transform.localScale;
+            if (_controller != null) {
+                originalColliderSize = _controller.colliderSize;
+            }
             // This resets the body and collider to factor 1, matching the starting stage 5 without
             // raising OnStageChanged.
             ScaleSoftBody(1, true);
@@ -37,9 +41,7 @@ namespace MoreMountains.CorgiEngine {
 
         public void ScaleCorgi(float newSize) {
             if (_controller != null) {
-                Vector2 targetSize = new Vector2(newSize, newSize);
-                // The collider is set to the raw factor on both axes, not to a multiple of its
-                // original size.
+                Vector2 targetSize = new Vector2(originalColliderSize.x * newSize, originalColliderSize.y * newSize);
                 _controller.ResizeCollider(targetSize); // Adjust the character's collider
             }
         }

@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace MoreMountains.CorgiEngine {
     public class CorgiController : MonoBehaviour {
-        // The collider's size, as last set
+        // The collider's size, as the scene or the last resize set it
         public Vector2 colliderSize;
 
         public void ResizeCollider(Vector2 newSize) {

@@ -43,14 +43,11 @@ namespace UnityEngine {
         public Vector3 localScale = new Vector3(1, 1, 1);
         internal GameObject gameObject;
         internal readonly List<Transform> children = new List<Transform>();
-        Transform parentTransform;
 
-        // Setting the parent moves this transform among the new parent's children
+        // Setting the parent adds this transform to its children
         public Transform parent {
             set {
-                parentTransform?.children.Remove(this);
-                parentTransform = value;
-                value?.children.Add(this);
+                value.children.Add(this);
             }
         }
     }

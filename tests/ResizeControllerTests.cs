@@ -12,9 +12,12 @@ public class ResizeControllerTests {
     JellySprite jelly;
     ResizeController resize;
 
-    // Builds the character as example/Program.cs does, body at scale 2, and starts it
+    // Builds the character as example/Program.cs does, body at scale 2, collider 1 x 2, and starts it
     void Start(bool withCorgi = true) {
-        if (withCorgi) corgi = player.AddComponent<CorgiController>();
+        if (withCorgi) {
+            corgi = player.AddComponent<CorgiController>();
+            corgi.colliderSize = new Vector2(1, 2);
+        }
         resize = player.AddComponent<ResizeController>();
         GameObject body = new GameObject();
         jelly = body.AddComponent<JellySprite>();
@@ -37,13 +40,13 @@ public class ResizeControllerTests {
     [Fact]
     public void StartResetsToStageFiveAndTellsNobody() {
         Start();
-        Assert.Equal("5: 2, 1 x 1", State());
+        Assert.Equal("5: 2, 1 x 2", State());
         Assert.Empty(calls);
     }
 
     [Theory]
-    [InlineData(true, 0, "6 6: 2.2, 1.1 x 1.1", "8: 2.6, 1.3 x 1.3", "Already at maximum stage.")]
-    [InlineData(false, 3, "7 7: 2.4, 1.2 x 1.2", "1: 1.2, 0.6 x 0.6", "Already at minimum stage.")]
+    [InlineData(true, 0, "6 6: 2.2, 1.1 x 2.2", "8: 2.6, 1.3 x 2.6", "Already at maximum stage.")]
+    [InlineData(false, 3, "7 7: 2.4, 1.2 x 2.4", "1: 1.2, 0.6 x 1.2", "Already at minimum stage.")]
     public void StepMovesOneStageThenOnlyLogsAtTheEnd(bool up, int from, string step, string end, string log) {
         Start();
         resize.ModifyStage(from);
@@ -64,10 +67,10 @@ public class ResizeControllerTests {
     }
 
     [Theory]
-    [InlineData(2, "7 7: 2.4, 1.2 x 1.2")]
-    [InlineData(9, "8 8: 2.6, 1.3 x 1.3")]
-    [InlineData(-9, "1 1: 1.2, 0.6 x 0.6")]
-    [InlineData(0, "5 5: 2, 1 x 1")]
+    [InlineData(2, "7 7: 2.4, 1.2 x 2.4")]
+    [InlineData(9, "8 8: 2.6, 1.3 x 2.6")]
+    [InlineData(-9, "1 1: 1.2, 0.6 x 1.2")]
+    [InlineData(0, "5 5: 2, 1 x 2")]
     public void ModifyStageClampsAndAlwaysTells(int delta, string call) {
         Start();
         resize.ModifyStage(delta);
@@ -80,7 +83,7 @@ public class ResizeControllerTests {
         resize.IncreaseStage();
         resize.RemoveStageChangeListener(Record);
         resize.IncreaseStage();
-        Assert.Equal(new[] { "6 6: 2.2, 1.1 x 1.1" }, calls);
+        Assert.Equal(new[] { "6 6: 2.2, 1.1 x 2.2" }, calls);
     }
 
     [Fact]
@@ -88,7 +91,7 @@ public class ResizeControllerTests {
         Start();
         resize.stageIncrement = 0.2f;
         resize.IncreaseStage();
-        Assert.Equal("6: 2.4, 1.2 x 1.2", State());
+        Assert.Equal("6: 2.4, 1.2 x 2.4", State());
     }
 
     [Fact]
@@ -96,7 +99,7 @@ public class ResizeControllerTests {
         Start();
         resize.ScaleSoftBody(1.5f);
         resize.ScaleCorgi(0.5f);
-        Assert.Equal("5: 3, 0.5 x 0.5", State());
+        Assert.Equal("5: 3, 0.5 x 1", State());
         Assert.Empty(calls);
     }
 
