@@ -39,9 +39,9 @@ namespace MoreMountains.CorgiEngine {
         }
 
 
-        public void ScaleCorgi(float newSize) {
+        public void ScaleCorgi(float scale) {
             if (_controller != null) {
-                Vector2 targetSize = new Vector2(originalColliderSize.x * newSize, originalColliderSize.y * newSize);
+                Vector2 targetSize = new Vector2(originalColliderSize.x * scale, originalColliderSize.y * scale);
                 _controller.ResizeCollider(targetSize); // Adjust the character's collider
             }
         }
